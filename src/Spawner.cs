@@ -31,7 +31,7 @@ public class Spawner : MonoBehaviour {
 
         Vector3 posi = new Vector3(10.6F, height, -1F);
 
-        GameObject pipeClone = Instantiate(pipe, posi, Quaternion.identity); // Creation of the instance
+        Instantiate(pipe, posi, Quaternion.identity); // Creation of the instance
         // Each spawn schedules the next, so the chain ends for good once the game stops.
         StartCoroutine(Waiting(timeDelay));
     }
